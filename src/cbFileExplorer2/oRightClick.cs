@@ -44,7 +44,7 @@ namespace cbFileExplorer2
                 {
                     cbButton p = new cbButton();
                     p.Parent = forme;
-                    p.Width = s_buttons.Width; p.Height = s_buttons.Height; p.Left = 1; p.top = forme.Height; forme.Height += p.Height;
+                    p.Width = s_buttons.Width; p.Height = s_buttons.Height; p.Left = 1; p.Top = forme.Height; forme.Height += p.Height;
                     p.Font = fnt;
                     p.DrawTextToLeft = true;
                     p.Text = str;

@@ -32,7 +32,7 @@ namespace cbFormObject
             get {return thePictureBox.Size; }
             set { thePictureBox.Size = value; RecreateImgs(); Refresh(); }
         }
-        public int top
+        public int Top
         {
             get { return thePictureBox.Top; }
             set { thePictureBox.Top = value; RecreateImgs(); Refresh(); }
@@ -125,12 +125,11 @@ namespace cbFormObject
         public void Dispose() { thePictureBox.Dispose(); }
 
         public void Refresh() {
-            const bool isTrue = true; const bool isFalse = false;
-            if (isMouseOnButton == isFalse) { thePictureBox.Image = img_MouseOutControl; thePictureBox.Cursor = System.Windows.Forms.Cursors.Default; }
-            else if (isMouseOnButton == isTrue)
+            if (!isMouseOnButton) { thePictureBox.Image = img_MouseOutControl; thePictureBox.Cursor = System.Windows.Forms.Cursors.Default; }
+            else
             {
-                if (isMouseDown == isFalse) thePictureBox.Image = img_MouseInControl;
-                else if (isMouseDown == isTrue) thePictureBox.Image = img_MouseInMouseDown;
+                if (!isMouseDown) thePictureBox.Image = img_MouseInControl;
+                else thePictureBox.Image = img_MouseInMouseDown;
                 thePictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
             } 
             thePictureBox.Refresh();
@@ -151,7 +150,7 @@ namespace cbFormObject
           SizeF mes=g_fond.MeasureString(texte,fonte);
           txt_hei -= (int)mes.Height / 2; txt_wid -= (int)mes.Width / 2;
           if (DrawTextToLeft) { txt_wid = 1; }
-          PointF po = new PointF( (float)txt_wid,(float)txt_hei);
+          PointF po = new PointF(txt_wid, txt_hei);
           System.Drawing.SolidBrush brush_forecolore = new System.Drawing.SolidBrush(this.forecolore);
           System.Drawing.SolidBrush brush_blackcolore = new System.Drawing.SolidBrush(Color.Black);
           g_fond.DrawString(this.texte, this.fonte, brush_forecolore, po);
