@@ -20,10 +20,8 @@ namespace cbFileExplorer2
 
         public string GetChoice()
         {
-            string TheChoice = "";
             forme = new Form();
             
-            Size s_overall = new Size(200, 0);
             Size s_buttons = new Size(200 - 2, 25);
             Font fnt = new System.Drawing.Font("lucida console", 10);
 
@@ -48,18 +46,17 @@ namespace cbFileExplorer2
                     p.Font = fnt;
                     p.DrawTextToLeft = true;
                     p.Text = str;
-                    p.onMouseClick += new System.Windows.Forms.MouseEventHandler(AnyButton_OnMouseDown);
+                    p.onMouseClick += new System.Windows.Forms.MouseEventHandler(AnyButton_OnMouseClick);
                 }
             }
             forme.Height += 1;
 
             forme.ShowDialog();
-            TheChoice = ButtonClicked_Text;
-            return TheChoice;
+            return ButtonClicked_Text;
         }
 
         private string ButtonClicked_Text = "";
-        private void AnyButton_OnMouseDown(object sender, MouseEventArgs e)
+        private void AnyButton_OnMouseClick(object sender, MouseEventArgs e)
         {
             cbButton p = (cbButton)sender;
             ButtonClicked_Text = p.Text;
