@@ -61,16 +61,15 @@ namespace CbWebler2
         private void BackButton_MouseDown(object sender, MouseEventArgs e)
         {if (e.Button == MouseButtons.Right)
             {
-                string t = WebBox.DocumentText;
-                MessageBox.Show(t);
+                MessageBox.Show(WebBox.DocumentText);
             }
         }
         private void NextButton_Click(object sender, EventArgs e) { WebBox.GoForward(); }
         private void ReloadButton_Click(object sender, EventArgs e) { WebBox.Refresh(); }
-        private void ReloadButton_MouseDown(object sender, MouseEventArgs e){const bool isTrue = true; const bool isFalse = false;
+        private void ReloadButton_MouseDown(object sender, MouseEventArgs e){
             if(e.Button == MouseButtons.Right) {
-                if (RefreshTimer.Enabled == isFalse) RefreshTimer.Start();
-                else if (RefreshTimer.Enabled == isTrue) { RefreshTimer.Stop(); this.Region = new System.Drawing.Region(); }
+                if (!RefreshTimer.Enabled) RefreshTimer.Start();
+                else { RefreshTimer.Stop(); this.Region = new System.Drawing.Region(); }
             }
         }
         private void OptionButton_Click(object sender, EventArgs e) { }
